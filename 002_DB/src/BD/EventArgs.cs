@@ -8,6 +8,12 @@ namespace BD
     public delegate void UpdateDatabaseProgressHandler(object sender, UpdateDatabaseProgressEventArgs e);
     public delegate void UpdateDatabaseFinishedHandler(object sender, EventArgs e);
     /// <summary>
+    /// argumentos del progreso de la actualizacion de la bbdd
+    /// </summary>
+    public class UpdateDatabaseProgressEventArgs : EventArgs
+    {
+    }
+    /// <summary>
     /// argumentos para los metodos de actualizar campos de la bbdd
     /// </summary>
     public struct UpdateTableArguments

@@ -1,0 +1,9 @@
+namespace BD
+{
+    /// <summary>
+    /// Configuracion que devuelve LoadSettings
+    /// </summary>
+    public class DbSettings
+    {
+    }
+}
