@@ -34,17 +34,17 @@ namespace Wizard
 
         public WizardBase()
         {
-            lblTitle.Dock       = DockStyle.Top;
-            lblTitle.Height     = 20;
-            lblTitle.Font       = new Font( Font, FontStyle.Bold );
-            lblTitle.BackColor  = Color.White;
+            lblTitle.Dock      = DockStyle.Top;
+            lblTitle.Height    = 20;
+            lblTitle.Font      = new Font( Font, FontStyle.Bold );
+            lblTitle.BackColor = Color.White;
 
             lblDescription.Dock      = DockStyle.Top;
             lblDescription.Height    = 56;
             lblDescription.BackColor = Color.White;
 
-            pnlPage.Dock    = DockStyle.Fill;
-            pnlButtons.Dock = DockStyle.Bottom;
+            pnlPage.Dock      = DockStyle.Fill;
+            pnlButtons.Dock   = DockStyle.Bottom;
             pnlButtons.Height = 34;
 
             AddButton( btnBack, "btnBack", "< Back", btnBack_Click );

@@ -64,17 +64,14 @@ namespace Installer
 
             pageResources.ApplyResources( txtCode1, "txtCode1" );
             txtCode1.ForeColor = Color.FromArgb( 64, 64, 64 );
-            txtCode1.MaxLength = 5;
             txtCode1.Name      = "txtCode1";
 
             pageResources.ApplyResources( txtCode2, "txtCode2" );
             txtCode2.ForeColor = Color.FromArgb( 64, 64, 64 );
-            txtCode2.MaxLength = 5;
             txtCode2.Name      = "txtCode2";
 
             pageResources.ApplyResources( txtCode3, "txtCode3" );
             txtCode3.ForeColor = Color.FromArgb( 64, 64, 64 );
-            txtCode3.MaxLength = 5;
             txtCode3.Name      = "txtCode3";
 
             pageResources.ApplyResources( chkDemo, "chkDemo" );

@@ -109,7 +109,7 @@ namespace Example
                     {
                         while (reader.Read())
                         {
-                            Console.WriteLine(reader.GetString(0) + ":" + reader.GetString(1).TrimEnd());
+                            Console.WriteLine(reader.GetString(0) + ": " + reader.GetString(1).Trim());
                         }
                     }
                 }
