@@ -49,10 +49,16 @@ namespace Tests
             return Click( form, "btnNext" );
         }
 
-        // The step crosses domains, so it takes no captured values.
+        // Clears what an earlier installation left, then runs the step, which crosses domains and so captures nothing.
         private static string Install( RunningInstaller installer, Func<Form, object> start )
         {
             Files.Delete( InstallFolder );
+            installer.Run( form => Files.Delete( Files.GetSystemPath() ) );
+            foreach ( string key in new[] { @"SOFTWARE\Microsoft\Windows\CurrentVersion\SharedDLLs", @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\SmallBusiness", @"SYSTEM\CurrentControlSet\Services\SmallBusinessService" } )
+            {
+                Registry.LocalMachine.DeleteSubKeyTree( key, false );
+            }
+
             installer.Run( start );
             installer.Until( form => Shown<WizardPage>( form ).Name != "WizardPage5" );
 
@@ -86,8 +92,12 @@ namespace Tests
         {
             using ( RunningInstaller installer = new RunningInstaller() )
             {
-                string programs = Environment.GetFolderPath( Environment.SpecialFolder.CommonStartMenu ) + "\\Small Business\\";
+                string programs    = Environment.GetFolderPath( Environment.SpecialFolder.CommonStartMenu ) + "\\Small Business\\";
+                string desktop     = Environment.GetFolderPath( Environment.SpecialFolder.Desktop ) + "\\Small Business.lnk";
+                string quickLaunch = Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData ) + "\\Microsoft\\Internet Explorer\\Quick Launch\\Small Business.lnk";
                 Files.Delete( programs );
+                Files.Delete( desktop );
+                Files.Delete( quickLaunch );
                 Install( installer, form => StartInstallation( form, InstallFolder, false ) );
 
                 installer.Run( form =>
@@ -101,8 +111,8 @@ namespace Tests
                 Assert.Contains( InstallFolder + "\\Tools\\SmallBusinessBackup.exe", backup );
                 Assert.Contains( "/auto", backup );
                 Assert.True( File.Exists( programs + "Uninstall.lnk" ) );
-                Assert.True( File.Exists( Environment.GetFolderPath( Environment.SpecialFolder.Desktop ) + "\\Small Business.lnk" ) );
-                Assert.True( File.Exists( Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData ) + "\\Microsoft\\Internet Explorer\\Quick Launch\\Small Business.lnk" ) );
+                Assert.True( File.Exists( desktop ) );
+                Assert.True( File.Exists( quickLaunch ) );
             }
         }
 
