@@ -20,9 +20,11 @@ namespace Tests
 
         private static readonly string InstallFolder = Path.GetTempPath() + "SmallBusinessTest";
 
-        // Page 0 in Spanish, updates as asked, the folder on page 2, the demo on page 3: Next starts the installation.
+        // Page 0 in Spanish, updates as asked, the folder on page 2, the demo on page 3: Next starts the installation,
+        // whose worker may touch no control of the window's thread.
         private static object StartInstallation( Form form, string folder, bool update )
         {
+            Control.CheckForIllegalCrossThreadCalls = true;
             Shown<WizardPage0>( form ).cmbLanguage.SelectItem( "es" );
             Click( form, "btnNext" );
             Shown<WizardPage1>( form ).chkUpdate.Checked = update;
@@ -70,11 +72,19 @@ namespace Tests
         {
             using ( RunningInstaller installer = new RunningInstaller() )
             {
-                Assert.Equal( "WizardPage99", Install( installer, form => StartInstallation( form, InstallFolder, false ) ) );
+                // A reinstallation: the folder already holds the customization that lies beside Installer.exe.
+                File.WriteAllText( Path.Combine( RunningInstaller.Folder, "data.ini" ), "new" );
+                Assert.Equal( "WizardPage99", Install( installer, form =>
+                {
+                    Directory.CreateDirectory( InstallFolder );
+                    File.WriteAllText( InstallFolder + "\\data.ini", "old" );
+                    return StartInstallation( form, InstallFolder, false );
+                } ) );
 
                 string system = (string)installer.Run( form => Files.GetSystemPath() );
 
                 Assert.True( File.Exists( InstallFolder + "\\Tools\\SmallBusinessBackup.exe" ) );
+                Assert.Equal( "new", File.ReadAllText( InstallFolder + "\\data.ini" ) );
                 Assert.Equal( "[Language]\r\nLanguage=es", File.ReadAllText( InstallFolder + "\\DefaultSettings.ini" ) );
                 Assert.True( File.Exists( system + "sbgrid.ocx" ) );
                 Assert.True( File.Exists( system + "drivers\\sbkey.sys" ) );

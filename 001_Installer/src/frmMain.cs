@@ -250,7 +250,7 @@ namespace Installer
         
         private void installation( object sender, DoWorkEventArgs args )
         {
-            page5.progress.Enabled    = true;
+            Invoke( new Action( () => page5.progress.Enabled = true ) );
 
             page5.progress.Percentage = 0;
             page5.ProgressText( "" );
@@ -463,12 +463,12 @@ namespace Installer
 
             if ( !success && File.Exists(exeFolder + "data.ini") )
             {
-                File.Copy(exeFolder + "data.ini", installFolder + "data.ini");
+                File.Copy(exeFolder + "data.ini", installFolder + "data.ini", true);
             }
 
             if ( !success && File.Exists(exeFolder + "fondo.jpg") )
             {
-                File.Copy(exeFolder + "fondo.jpg", installFolder + "fondo.jpg");
+                File.Copy(exeFolder + "fondo.jpg", installFolder + "fondo.jpg", true);
             }
 
 
@@ -487,7 +487,7 @@ namespace Installer
             page5.ProgressText("Installing services.");
 
             int j = 1;
-            while(ResourceString("Service"+j+"Name") != null)
+            while(!success && ResourceString("Service"+j+"Name") != null)
             {
                 Services.Create(ResourceString("Service"+j+"Name"), application.FullPath + "\\" + ResourceString("Service"+j+"Exe"));
                 j++;
@@ -513,7 +513,7 @@ namespace Installer
                 if ( !success )
                 {
 
-                    application.FullPath = page2.txtPath.Text;
+                    application.FullPath = (string)Invoke( new Func<string>( () => page2.txtPath.Text ) );
                     UninstallRegistry.Install( application );
 
                 }
