@@ -258,7 +258,7 @@ namespace Installer
             Thread.CurrentThread.CurrentCulture   = (CultureInfo)args.Argument;
             Thread.CurrentThread.CurrentUICulture = (CultureInfo)args.Argument;
 
-            bool success = false;
+            bool failed = false;
 
             // Variables y inicializaciones
 
@@ -271,34 +271,34 @@ namespace Installer
 
             // Creacion de carpetas necesarias para el proceso
 
-            if ( !success )
+            if ( !failed )
             {
-                success = !Files.CreateDirectory( tempFolder, true );
+                failed = !Files.CreateDirectory( tempFolder, true );
             }
 
-            if ( !success )
+            if ( !failed )
             {
-                success = !Files.CreateDirectory( copyFolder, true );
+                failed = !Files.CreateDirectory( copyFolder, true );
             }
 
 
             // Copia de los paquetes de instalacion
 
-            if ( !success )
+            if ( !failed )
             {
-                success = !Files.CopyResourceFile( "Installer.Configuration.librerias.cab", tempFolder + "101.cab" );
+                failed = !Files.CopyResourceFile( "Installer.Configuration.librerias.cab", tempFolder + "101.cab" );
                 page5.progress.Percentage = 5;
             }
 
-            if ( !success )
+            if ( !failed )
             {
-                success = !Files.CopyResourceFile( "Installer.Configuration.librerias_zk.cab", tempFolder + "102.cab" );
+                failed = !Files.CopyResourceFile( "Installer.Configuration.librerias_zk.cab", tempFolder + "102.cab" );
                 page5.progress.Percentage = 10;
             }
 
-            if ( !success )
+            if ( !failed )
             {
-                success = !Files.CopyResourceFile( "Installer.Configuration.application.cab", tempFolder + "103.cab" );
+                failed = !Files.CopyResourceFile( "Installer.Configuration.application.cab", tempFolder + "103.cab" );
                 page5.progress.Percentage = 15;
             }
 
@@ -312,27 +312,27 @@ namespace Installer
 
                 string result = HTTP.Get("cabs?p="+application.Id);
 
-                if ( !success && result != "-1" && result != "" && result.Length >= 42 )
+                if ( !failed && result != "-1" && result != "" && result.Length >= 42 )
                 {
 
                     page5.ProgressText( Resources.Texts.progress_download_updates );
 
-                    if ( !success )
+                    if ( !failed )
                     {
                         page5.progress.Percentage = 20;
-                        success = !UpdateCAB( result, 1, tempFolder );
+                        failed = !UpdateCAB( result, 1, tempFolder );
                     }
 
-                    if(!success)
+                    if(!failed)
                     {
                         page5.progress.Percentage = 25;
-                        success = !UpdateCAB(result, 2, tempFolder);
+                        failed = !UpdateCAB(result, 2, tempFolder);
                     }
 
-                    if(!success)
+                    if(!failed)
                     {
                         page5.progress.Percentage = 30;
-                        success = !UpdateCAB(result, 3, tempFolder, application.CabName.ToLower() + ".cab");
+                        failed = !UpdateCAB(result, 3, tempFolder, application.CabName.ToLower() + ".cab");
                     }
 
                 }
@@ -346,16 +346,16 @@ namespace Installer
 
             page5.ProgressText( string.Format(Resources.Texts.progress_extract) );
 
-            if ( !success )
+            if ( !failed )
             {
                 page5.progress.Percentage = 40;
-                success = !Files.ExtractCAB(tempFolder + "101.cab", copyFolder);
+                failed = !Files.ExtractCAB(tempFolder + "101.cab", copyFolder);
             }
 
-            if ( !success )
+            if ( !failed )
             {
                 page5.progress.Percentage = 50;
-                success = !Files.ExtractCAB(tempFolder + "102.cab", copyFolder);
+                failed = !Files.ExtractCAB(tempFolder + "102.cab", copyFolder);
             }
 
             try 
@@ -420,40 +420,40 @@ namespace Installer
             catch(Exception exc)
             {
                 Log.Add(exc);
-                success = true;
+                failed = true;
             }
 
 
             // Directorios necesarios en la instalación
 
-            if ( !success )
+            if ( !failed )
             {
-                success = !Files.CreateDirectory( dataFolder, false );
+                failed = !Files.CreateDirectory( dataFolder, false );
             }
 
-            if ( !success )
+            if ( !failed )
             {
-                success = !Files.CreateDirectory( installFolder, false );
+                failed = !Files.CreateDirectory( installFolder, false );
             }
 
-            if ( !success )
+            if ( !failed )
             {
-                success = !Files.CreateDirectory( copyFolder, true );
+                failed = !Files.CreateDirectory( copyFolder, true );
             }
 
 
             // Extraccion de archivos de la aplicación
 
-            if ( !success )
+            if ( !failed )
             {
                 page5.progress.Percentage = 60;
                 page5.ProgressText( string.Format(Resources.Texts.progress_extract) );
-                success = !Files.ExtractCAB(tempFolder + "103.cab", copyFolder);
+                failed = !Files.ExtractCAB(tempFolder + "103.cab", copyFolder);
             }
 
-            if ( !success )
+            if ( !failed )
             {
-                success = !Files.Copy(copyFolder, installFolder, Progress_CopyFiles);
+                failed = !Files.Copy(copyFolder, installFolder, Progress_CopyFiles);
             }
 
 
@@ -461,12 +461,12 @@ namespace Installer
 
             page5.ProgressText("Installing customization.");
 
-            if ( !success && File.Exists(exeFolder + "data.ini") )
+            if ( !failed && File.Exists(exeFolder + "data.ini") )
             {
                 File.Copy(exeFolder + "data.ini", installFolder + "data.ini", true);
             }
 
-            if ( !success && File.Exists(exeFolder + "fondo.jpg") )
+            if ( !failed && File.Exists(exeFolder + "fondo.jpg") )
             {
                 File.Copy(exeFolder + "fondo.jpg", installFolder + "fondo.jpg", true);
             }
@@ -476,7 +476,7 @@ namespace Installer
             
             page5.ProgressText("Creation language files.");
 
-            if ( !success )
+            if ( !failed )
             {
                 File.WriteAllText(installFolder + "\\DefaultSettings.ini", "[Language]\r\nLanguage=" + Languages.Current);
             }
@@ -487,7 +487,7 @@ namespace Installer
             page5.ProgressText("Installing services.");
 
             int j = 1;
-            while(!success && ResourceString("Service"+j+"Name") != null)
+            while(!failed && ResourceString("Service"+j+"Name") != null)
             {
                 Services.Create(ResourceString("Service"+j+"Name"), application.FullPath + "\\" + ResourceString("Service"+j+"Exe"));
                 j++;
@@ -498,19 +498,19 @@ namespace Installer
 
             page5.ProgressText( "Installing licence" );
 
-            if ( !success )
+            if ( !failed )
             {
 
                 if ( !page3.chkDemo.Checked )
                 {
-                    success = !licence.Install(Licence.Format(page3.txtCode1.Text, page3.txtCode2.Text, page3.txtCode3.Text));
+                    failed = !licence.Install(Licence.Format(page3.txtCode1.Text, page3.txtCode2.Text, page3.txtCode3.Text));
                 }
                 else
                 {
-                    success = !licence.InstallDemo();
+                    failed = !licence.InstallDemo();
                 }
 
-                if ( !success )
+                if ( !failed )
                 {
 
                     application.FullPath = (string)Invoke( new Func<string>( () => page2.txtPath.Text ) );
@@ -536,7 +536,7 @@ namespace Installer
 
             // Vamos a la página de inicio
 
-            if ( success )
+            if ( failed )
             {
                 MovePage( page98 );
             }
@@ -574,20 +574,20 @@ namespace Installer
 
         private bool UpdateCAB( string result, int id, string path, string cabName = null )
         {
-            bool success = false;
+            bool failed = false;
 
             string name = "10" + id + ".cab";
 
             if ( string.IsNullOrEmpty(cabName) ) cabName = name;
 
-            success = !HTTP.DownloadCAB( path, cabName );
+            failed = !HTTP.DownloadCAB( path, cabName );
 
-            if(!success && cabName != name)
+            if(!failed && cabName != name)
             {
                 Files.Move(path + cabName, path + name);
             }
 
-            return !success;
+            return !failed;
         }
         
         private void Progress_CopyFiles( int step, int total, string file )
