@@ -34,7 +34,7 @@ namespace Installer
             InitializeComponent();
         }
 
-        private void cmbApplication_SelectedIndexChanged( object sender, EventArgs e )
+        private void cmbLanguage_SelectedIndexChanged( object sender, EventArgs e )
         {
             Languages.Current = cmbLanguage.SelectedKey;
         }
@@ -119,7 +119,7 @@ namespace Installer
             cmbLanguage.StyleNormal.GradientStyle = ZBCommonControls.GradientStyle.Flat;
             cmbLanguage.StyleNormal.TextColor     = Color.FromArgb( 120, 120, 120 );
 
-            cmbLanguage.SelectedIndexChanged += cmbApplication_SelectedIndexChanged;
+            cmbLanguage.SelectedIndexChanged += cmbLanguage_SelectedIndexChanged;
 
             pageResources.ApplyResources( this, "$this" );
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
