@@ -344,7 +344,7 @@ namespace Installer
 
             List<string> libreriasRegister = new List<string>();
 
-            page5.ProgressText( string.Format(Resources.Texts.progress_extract) );
+            page5.ProgressText( Resources.Texts.progress_extract );
 
             if ( !failed )
             {
@@ -447,7 +447,7 @@ namespace Installer
             if ( !failed )
             {
                 page5.progress.Percentage = 60;
-                page5.ProgressText( string.Format(Resources.Texts.progress_extract) );
+                page5.ProgressText( Resources.Texts.progress_extract );
                 failed = !Files.ExtractCAB(tempFolder + "103.cab", copyFolder);
             }
 
